@@ -1,7 +1,6 @@
 using System.IO;
 using JALNERO.UI.Animation;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.Localization.Settings;
 namespace JALNERO.Editors.UI.Files
 {

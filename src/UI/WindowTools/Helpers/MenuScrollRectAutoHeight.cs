@@ -1,9 +1,6 @@
-using JALNERO.UI.Editors.Localisation;
-using JALNERO.UI.Modals;
 using JALNERO.UI.WindowTools.Window;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace JALNERO.UI.WindowTools.Helpers

@@ -1,9 +1,6 @@
-using JALNERO.UI.Editors.Localisation;
-using JALNERO.UI.Modals;
 using JALNERO.UI.WindowTools.Window;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace JALNERO.UI.WindowTools.Helpers
@@ -122,8 +119,8 @@ namespace JALNERO.UI.WindowTools.Helpers
             if (oldHeight != targetSRHeight)
             {
                 scrollRectLayout.minHeight = targetSRHeight;
-                // After a resize the view is placed at the middle of the content.
-                scrollrect.verticalNormalizedPosition = 0.5f;
+                // After a resize the view goes back to the top of the content, if so set.
+                if (resetScrollToTopAfterUpdate) scrollrect.verticalNormalizedPosition = 1f;
             }
 
             if (renderCamera != null)

@@ -1,4 +1,3 @@
-using JALNERO.UI.Editors.Localisation;
 using JALNERO.UI.WindowTools.Menu;
 using System.Collections.Generic;
 using UnityEngine;

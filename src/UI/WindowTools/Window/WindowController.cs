@@ -185,6 +185,7 @@ namespace JALNERO.UI.WindowTools.Window
             if (childWindows.Contains(wc))
             {
                 childWindows.Remove(wc);
+                dockController.removeDockItem(wc);
                 Destroy(wc.gameObject);
             }
         }
