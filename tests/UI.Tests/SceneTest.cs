@@ -14,7 +14,7 @@ namespace UI.Tests
     {
         protected Scene scene = new Scene();
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             scene.destroy();
         }
