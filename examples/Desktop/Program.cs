@@ -125,13 +125,22 @@ namespace Desktop
             Console.WriteLine("  after removeAllConnectors, line gone: " + (line == null));
 
             Console.WriteLine("9. height helpers");
-            Console.WriteLine("  open menu height, fitted to its content: " + ((RectTransform)editor.rightClickMenuCurrent.transform).sizeDelta.y);
+            MenuController last = editor.rightClickMenuCurrent;
+            Console.WriteLine("  menu height, fitted to its content: " + ((RectTransform)last.transform).sizeDelta.y);
+            // The engine's layout would grow the menu's content with its items; the stand-in has none.
+            last.menuScrollRectAutoHeight.scrollrect.content.sizeDelta = new Vector2(160, 2000);
+            Frame.step();
+            Console.WriteLine("  with 2000 units of items, kept on the screen: " + ((RectTransform)last.transform).sizeDelta.y);
 
             Console.WriteLine("10. load a file from " + folder);
             FileRequester requester = new FileRequester();
             LoadBoxController box = scene.loadBox;
             box.init("Load", folder, requester, "*", null, LoadBoxController.FileboxMode.LoadFile, true, null, LoadBoxController.SortMode.Name, LoadBoxController.SortOrder.Asc, true, true);
             printRows(box);
+            // The engine's layout would size the list's content to its rows; the stand-in has none.
+            scene.loadBoxStretch.scrollrect.content.sizeDelta = new Vector2(800, box.fileItems.Count * 30);
+            Frame.step();
+            Console.WriteLine("  list height set by ScrollRectStretch: " + scene.loadBoxStretch.scrollRectLayout.minHeight);
             box.loadFileSubmit();
             Console.WriteLine("  submit with nothing selected, box open: " + box.loadBox.activeSelf);
             FileItem firstFile = box.fileItems.Find(row => row.fileInfo != null);
