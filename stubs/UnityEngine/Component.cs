@@ -76,7 +76,7 @@ namespace UnityEngine
             {
                 foreach (Component c in go.components.ToArray())
                 {
-                    if (c is MonoBehaviour mb && mb.enabled && mb.awoken && !go.destroyed && go.activeInHierarchy) mb.invoke("Update");
+                    if (c is MonoBehaviour mb && mb.enabled && mb.awoken && go.activeInHierarchy) mb.invoke("Update");
                 }
             }
             Input.endFrame();

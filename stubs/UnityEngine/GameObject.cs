@@ -79,11 +79,9 @@ namespace UnityEngine
                 c.destroyed = true;
                 if (c is MonoBehaviour mb && mb.awoken) mb.invoke("OnDestroy");
             }
-            while (transform.childCount > 0)
+            for (int i = 0; i < transform.childCount; i++)
             {
-                GameObject child = transform.GetChild(0).gameObject;
-                child.transform.reparent(null, true);
-                child.destroyTree();
+                transform.GetChild(i).gameObject.destroyTree();
             }
         }
 
