@@ -159,6 +159,12 @@ namespace UI.Tests
 
             box.init("Load", folder, requester, "*.json", null, FileboxMode.LoadFile, true);
             Assert.False(box.folderShortCutContainer.activeSelf);
+
+            string root = Path.GetPathRoot(folder);
+            box.initFolder(root);
+            Assert.Equal(root, box.currentFolder);
+            Assert.Contains(folder.Substring(root.Length).Split(Path.DirectorySeparatorChar)[0], rows());
+            Assert.DoesNotContain("..", rows());
         }
 
         [Fact]

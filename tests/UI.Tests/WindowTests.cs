@@ -126,7 +126,7 @@ namespace UI.Tests
             Assert.False(scene.canvas.pixelPerfect);
             titleBar.OnDrag(Scene.pointerAt(300, 700));
             Assert.Equal(new Rect(250, 430, 400, 300), editor.getWindowWorldRect());
-            Assert.Equal(new Vector3(-50, 120, 0), helper.lastMove);
+            Assert.Equal(new Vector3(50, -120, 0), helper.lastMove);
             titleBar.OnDrag(Scene.pointerAt(5000, -100));
             Assert.Equal(new Rect(1870, -270, 400, 300), editor.getWindowWorldRect());
             Assert.Null(moved);

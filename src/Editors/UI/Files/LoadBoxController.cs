@@ -267,19 +267,21 @@ namespace JALNERO.Editors.UI.Files
 
             if (this.folderNavigation == true)
             {
-                //back button
-                GameObject backGameObj = JALNERO.UI.UIController.createFromTemplate(
-                    fileItemTemplate.gameObject,
-                    true,
-                    true
-                );
+                // At a drive root folder.Parent is null, so the back row is skipped there.
+                if (folder.Parent != null)
+                {
+                    //back button
+                    GameObject backGameObj = JALNERO.UI.UIController.createFromTemplate(
+                        fileItemTemplate.gameObject,
+                        true,
+                        true
+                    );
 
-                FileItem backItem = backGameObj.GetComponent<FileItem>();
-                // At a drive root folder.Parent is null, and the back row is initialised with that
-                // null.
-                backItem.init(folder.Parent, this);
-                backItem.filenameText.text = "..";
-                this.fileItems.Add(backItem);
+                    FileItem backItem = backGameObj.GetComponent<FileItem>();
+                    backItem.init(folder.Parent, this);
+                    backItem.filenameText.text = "..";
+                    this.fileItems.Add(backItem);
+                }
 
 
                 //dirs

@@ -407,8 +407,8 @@ namespace JALNERO.UI.WindowTools.Window
         public void OnDrag()
         {
             Vector3 newPos = getConstrainedMousePosition() + distanceToMouseAtDragStart;
-            // Old position minus new position, so the helper gets the move reversed.
-            Vector3 mouseMoveDistance = getRectTransform().position - newPos;
+            // New position minus old position: the distance the window moves.
+            Vector3 mouseMoveDistance = newPos - getRectTransform().position;
             getRectTransform().position = newPos;
 
             if (windowHelper != null) windowHelper.OnDrag(this, mouseMoveDistance);
