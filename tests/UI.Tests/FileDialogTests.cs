@@ -180,7 +180,9 @@ namespace UI.Tests
             row("..").onClick();
             Assert.Equal(new[] { "data", "top.json" }, rows());
 
-            box.init("Bundle", "data/levels", requester, "json", null, FileboxMode.LoadFile, false, bundle);
+            box.init("Bundle", "data/levels", requester, "", null, FileboxMode.LoadFile, false, bundle);
+            Assert.Equal(new[] { "one.json", "two.txt", "skip.png" }, rows());
+            box.init("Bundle", "data/levels", requester, assetBundle: bundle);
             Assert.Equal(new[] { "one.json" }, rows());
             row("one.json").onClick();
             AssetBundleFileInfo received = (AssetBundleFileInfo)requester.received;

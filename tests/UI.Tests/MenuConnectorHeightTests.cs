@@ -6,6 +6,7 @@ using JALNERO.UI.WindowTools.Window;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace UI.Tests
@@ -172,6 +173,26 @@ namespace UI.Tests
             editor.scrollRect.content.sizeDelta = new Vector2(400, 500);
             Frame.step();
             Assert.Equal(new Rect(200, 320, 400, 530), editor.getWindowWorldRect());
+        }
+
+        [Fact]
+        public void withoutACanvasScalerTheSecondReferencesScaleIsNotCompoundedEachFrame()
+        {
+            Object.Destroy(scene.canvas.GetComponent<CanvasScaler>());
+            Frame.step();
+            RectTransform zoom = (RectTransform)new GameObject("Zoom").transform;
+            zoom.SetParent(scene.canvas.transform);
+            zoom.localScale = new Vector3(1.2f, 1.2f, 1);
+            editor.rightClickMenuTemplate.menuScrollRectAutoHeight.secondScaleReference = zoom;
+            MenuController menu = rightClick(300, 700);
+            menu.menuScrollRectAutoHeight.scrollrect.content.sizeDelta = new Vector2(200, 500);
+            GameObject box = Object.Instantiate(scene.loadBox.loadBox, scene.loadBox.transform);
+            box.GetComponent<ScrollRectStretch>().secondScaleReference = zoom;
+            box.SetActive(true);
+
+            for (int i = 0; i < 5; i++) Frame.step();
+            Assert.Equal(new Vector2(200, 500), ((RectTransform)menu.transform).sizeDelta);
+            Assert.Equal(new Vector2(800, 700), ((RectTransform)box.transform).sizeDelta);
         }
 
         [Fact]

@@ -138,6 +138,8 @@ namespace JALNERO.Editors.UI.Files
             }
 
             this.cancelCallback = null;
+            this.selectedLoadFile = null;
+            this.selectedLoadFolder = "";
         }
 
         public void setCancelCallback(Action callback)
@@ -147,8 +149,8 @@ namespace JALNERO.Editors.UI.Files
 
         /// <summary>
         /// Splits a comma list into dotted suffixes used only for asset bundle filtering. Example:
-        /// "json, txt" gives ".json" and ".txt"; "*.json" gives ".*.json". An empty string yields
-        /// one entry ".", never an empty list.
+        /// "json, txt" and "*.json, *.txt" give ".json" and ".txt". An empty string or "*" yields
+        /// an empty list, which lists every entry.
         /// </summary>
         public void parseExtensions(
             string extString
@@ -159,7 +161,8 @@ namespace JALNERO.Editors.UI.Files
 
             for (var i = 0; i < allExts.Length; i++) {
                 Debug.Log(allExts[i].Trim());
-                this.parsedExtensions.Add("." + allExts[i].Trim());
+                string ext = allExts[i].Trim().TrimStart('*', '.');
+                if (ext != "") this.parsedExtensions.Add("." + ext);
             }
         }
 
@@ -390,8 +393,8 @@ namespace JALNERO.Editors.UI.Files
                     );
                     FileItem backItem = backGameObj.GetComponent<FileItem>();
                     // For "a/b" this yields "a"; for "a" it yields "", returning to the root. On
-                    // Windows the separator becomes '\', which would not match bundle names.
-                    backItem.initAsDir(Path.GetDirectoryName(folderName), this);
+                    // Windows the separator becomes '\', so it is turned back into '/'.
+                    backItem.initAsDir(Path.GetDirectoryName(folderName).Replace('\\', '/'), this);
                     backItem.filenameText.text = "..";
                     this.fileItems.Add(backItem);
                 }

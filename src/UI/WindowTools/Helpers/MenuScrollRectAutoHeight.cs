@@ -76,6 +76,7 @@ namespace JALNERO.UI.WindowTools.Helpers
             // Scale is rebuilt every frame so canvas rescaling is picked up; the second reference
             // multiplies in after the canvas scale.
             if (canvasScaleFound) scale = canvasScaler.transform.localScale;
+            else scale = new Vector2(1, 1);
             
             if (secondScaleReferenceFound) scale = scale * secondScaleReference.localScale;
 

@@ -70,6 +70,7 @@ namespace JALNERO.UI.WindowTools.Helpers
         void Update()
         {
             if (canvasScaleFound) scale = canvasScaler.transform.localScale;
+            else scale = new Vector2(1, 1);
 
             if (secondScaleReferenceFound) scale = scale * secondScaleReference.localScale;
             

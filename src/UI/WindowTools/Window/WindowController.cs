@@ -192,10 +192,10 @@ namespace JALNERO.UI.WindowTools.Window
 
         public void OnDestroy()
         {
-            // Keeps its own list because DestroyWindow removes entries from childWindows while the
-            // loop walks it, and removal shifts later entries past the index.
+            // Walks childWindows from the end because DestroyWindow removes entries from it while
+            // the loop walks it, so no removal shifts an entry not yet visited past the index.
             List<WindowController> destroyOnSecondPass = new List<WindowController>();
-            for (int i = 0; i < childWindows.Count; i++)
+            for (int i = childWindows.Count - 1; i >= 0; i--)
             {
                 destroyOnSecondPass.Add(childWindows[i]);
                 DestroyWindow(childWindows[i]);
