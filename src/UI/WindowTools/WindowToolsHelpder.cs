@@ -10,7 +10,7 @@ namespace JALNERO.UI.WindowTools
         private static CanvasScaler canvasScaler;
 
         private static Vector3[] corners;
-        private static Vector3 topLeft;
+        private static Vector3 bottomLeft;
 
         private static Vector2 scaledSize;
 
@@ -36,14 +36,13 @@ namespace JALNERO.UI.WindowTools
             corners = new Vector3[4];
             rt.GetWorldCorners(corners);
 
-            // GetWorldCorners returns bottom-left first, so this position is the bottom-left
-            // corner despite the name.
-            topLeft = corners[0];
+            // GetWorldCorners returns bottom-left first.
+            bottomLeft = corners[0];
 
             scaledSize = new Vector2((scale.x * rt.rect.size.x), (scale.y * rt.rect.size.y));
 
             // Turn this in to a rect and return it
-            return new Rect(topLeft, scaledSize);
+            return new Rect(bottomLeft, scaledSize);
         }
     }
 }
