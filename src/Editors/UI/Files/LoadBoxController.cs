@@ -523,10 +523,10 @@ namespace JALNERO.Editors.UI.Files
             }
             else
             {
-                int amount1 = folderName.Count(f => f == '/');
-                int amount2 = assetFolderName.Count(f => f == '/');
+                int folderSlashes = folderName.Count(f => f == '/');
+                int assetFolderSlashes = assetFolderName.Count(f => f == '/');
 
-                if (assetFolderName.IndexOf(folderName + "/") == 0 && amount2 - 1 == amount1)
+                if (assetFolderName.IndexOf(folderName + "/") == 0 && assetFolderSlashes - 1 == folderSlashes)
                 {
                     return true;
                 }
