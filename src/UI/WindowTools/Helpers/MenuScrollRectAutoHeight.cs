@@ -141,7 +141,7 @@ namespace JALNERO.UI.WindowTools.Helpers
                     // size change keeps the top edge fixed.
                     if (frame++ > 2 && myRectTransform.pivot.y == 0f) //since this script also gets executed ONE time in Edit mode, we need to check the frames as well BUT only for window, not for menus
                     {
-                        myRectTransform.localPosition = new Vector3(myRectTransform.localPosition.x, myRectTransform.localPosition.y - (myRectTransform.sizeDelta.y - oldSizeDelta.y) * 1f, myRectTransform.localPosition.z);
+                        myRectTransform.localPosition = new Vector3(myRectTransform.localPosition.x, myRectTransform.localPosition.y - (myRectTransform.sizeDelta.y - oldSizeDelta.y), myRectTransform.localPosition.z);
                     }
                 }
             }

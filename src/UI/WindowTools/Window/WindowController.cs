@@ -262,7 +262,7 @@ namespace JALNERO.UI.WindowTools.Window
             getRectTransform().sizeDelta = new Vector2(parentRect.width / GBWindowManager.getCanvasScale().x, parentRect.height / GBWindowManager.getCanvasScale().x);
 
             // pos is in the bottom left
-            SetPosition(new Vector2(0 - 0, 0 - parentRect.height / GBWindowManager.getCanvasScale().x));
+            SetPosition(new Vector2(0, 0 - parentRect.height / GBWindowManager.getCanvasScale().x));
         }
 
         public void toggle()
