@@ -192,13 +192,12 @@ namespace JALNERO.UI.WindowTools.Window
 
         public void OnDestroy()
         {
-            // Walks childWindows from the end because DestroyWindow removes entries from it while
-            // the loop walks it, so no removal shifts an entry not yet visited past the index.
+            // Keeps its own list because DestroyWindow removes entries from childWindows, so the
+            // loop that walks childWindows only records them.
             List<WindowController> destroyOnSecondPass = new List<WindowController>();
-            for (int i = childWindows.Count - 1; i >= 0; i--)
+            for (int i = 0; i < childWindows.Count; i++)
             {
                 destroyOnSecondPass.Add(childWindows[i]);
-                DestroyWindow(childWindows[i]);
             }
             for (int i = 0; i < destroyOnSecondPass.Count; i++)
             {
